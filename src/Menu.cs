@@ -325,7 +325,7 @@ public class Menu : MonoBehaviour
 	
 	virtual public void SetControl()
 	{
-		int on = PlayerPrefs.GetInt("CenterOnPress", 1) == 1 ? 0 : 1;
+		int on = PlayerPrefs.GetInt("CenterOnPress", 0) == 1 ? 0 : 1;
 		
 		PlayerPrefs.SetInt("CenterOnPress", on);
 		
@@ -442,9 +442,8 @@ public class Menu : MonoBehaviour
 			return;
 		}
 		
-		// At or above the requirement the tournament branch does nothing, so it never hides a lock
-		// panel that is already active.
 		if(totalStars >= tournamentReqStars || debug) {
+			tournamentLockedPanel.SetActive(false);
 		} else {
 			var starsLeft = tournamentReqStars - totalStars;
 			
