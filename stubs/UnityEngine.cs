@@ -86,6 +86,7 @@ namespace UnityEngine
 		{
 			GameObject.all.Clear();
 			routines.Clear();
+			Application.loading = false;
 		}
 
 		static void Frame()
@@ -98,7 +99,7 @@ namespace UnityEngine
 			foreach (var b in behaviours.Where(b => b.gameObject.activeSelf)) Invoke(b, "OnGUI");
 			GUI.clicked = null;
 			Time.time += frame;
-			if (Application.loading) { Application.loading = false; Clear(); onLoad?.Invoke(); }
+			if (Application.loading) { Clear(); onLoad?.Invoke(); }
 		}
 
 		internal static void Resume(IEnumerator routine)
