@@ -70,8 +70,9 @@ public static class Scenes
 		revive.costLabel = Label("revive cost");
 		revive.iap = new GameObject("IAP").AddComponent<IAP>();
 		revive.iap.productsGemRegular = new[] { "gems_10" };
-		new GameObject("TextOverlay").AddComponent<TextOverlay>().mainText = new GameObject("overlay text");
-		GameObject.Find("overlay text").AddComponent<UILabel>();
-		GameObject.Find("overlay text").AddComponent<UITweener>();
+		var text = new GameObject("overlay text");
+		text.AddComponent<UILabel>();
+		text.AddComponent<UITweener>();
+		new GameObject("TextOverlay").AddComponent<TextOverlay>().mainText = text;
 	}
 }
