@@ -46,7 +46,7 @@ public static class Scenes
 		menu.sfxBtnTxt = Label("sound label");
 		menu.notificationTxt = Label("notifications label");
 		menu.controlTxt = Label("control label");
-		for(var i = 1; i < Globals.LEVELS_TOTAL; i++)
+		for(var i = 1; i <= Globals.LEVELS_TOTAL; i++)
 			new GameObject("0" + i + "level").AddComponent<UIButtonState>().paramInt = i;
 		var popUp = new GameObject("PopUpManager").AddComponent<PopUpManager>();
 		popUp.panel = Hidden("popup");

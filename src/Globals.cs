@@ -5,7 +5,7 @@ using DeadlyDungeon;
 [System.Serializable]
 public class Globals : MonoBehaviour
 {
-	public static int LEVELS_TOTAL = 10; // the level buttons' one-digit names allow at most 10
+	public static int LEVELS_TOTAL = 9; // the level buttons' names, "01level" to "09level", allow at most 9
 	public static string LEVELS_PREF_NAME = "level_unlocked_";
 	public static string OPENFEINT_ACHIEVEMENTS_END_1 = "end_1";
 	

@@ -146,7 +146,8 @@ public class Menu : MonoBehaviour
 		Globals.SetAudioSource( GetComponent( typeof(AudioSource) ) as AudioSource );
 		Globals.SetSfx(Globals.sfxOn);
 		
-		PlayerPrefs.SetInt("female_unlocked", 0);
+		// Writes the stored unlock back, 0 when missing, so an earlier unlock stays.
+		PlayerPrefs.SetInt("female_unlocked", PlayerPrefs.GetInt("female_unlocked", 0));
 		
 		state = MENU_STATE.MAIN;
 		
@@ -173,7 +174,7 @@ public class Menu : MonoBehaviour
 		
 		levelsUnlocked = new bool[Globals.LEVELS_TOTAL];
 		
-		for(var i=0; i < Globals.LEVELS_TOTAL-1; i++) {
+		for(var i=0; i < Globals.LEVELS_TOTAL; i++) {
 			// A stored 0 or a missing key means locked; any other value unlocks the level.
 			levelsUnlocked[i] = PlayerPrefs.GetInt(Globals.LEVELS_PREF_NAME+i, 0) == 0 ? false : true;
 			

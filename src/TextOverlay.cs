@@ -15,6 +15,7 @@ public class TextOverlay : MonoBehaviour
 	public Color colorDisabled = new Color(1, 1, 1, 0);
 
 	public bool wasInterrupted;
+	int timesShown;
 	
 	virtual public void Awake()
 	{
@@ -27,17 +28,18 @@ public class TextOverlay : MonoBehaviour
 	
 	virtual public IEnumerator ShowText( string text, float duration )
 	{
+		var shown = ++timesShown;
 		mainLabel.text = text;
 		mainLabel.color = colorEnabled;
 		
 		mainTweener.Reset();
 		
 		// Cleared before the wait so that a StopText call during the wait suppresses the fade
-		// tween; a later ShowText clears it again.
+		// tween; a later ShowText clears it again, and only the latest call plays the fade.
 		wasInterrupted = false;
 		yield return new WaitForSeconds(duration);
 		
-		if(!wasInterrupted)
+		if(!wasInterrupted && shown == timesShown)
 			mainTweener.Play(true);
 	}
 	

@@ -47,12 +47,14 @@ public class JobTests
 	public void StartShowsTheMenuOfAFreshInstall()
 	{
 		PlayerPrefs.SetInt(Globals.LEVELS_PREF_NAME + 1, 1);
+		PlayerPrefs.SetInt(Globals.LEVELS_PREF_NAME + 8, 1);
 		var menu = Scenes.BuildMenu();
 		Engine.Run(2.1f);
 		Assert.Null(GameObject.Find("loading screen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("interstitialChartBoost"));
 		Assert.False(Get<UIButtonState>("01level").isEnabled);
 		Assert.True(Get<UIButtonState>("02level").isEnabled);
+		Assert.True(Get<UIButtonState>("09level").isEnabled);
 		Assert.Equal("Music On", menu.musicBtnTxt.text);
 		Assert.Equal("Sound On", menu.sfxBtnTxt.text);
 		Assert.Equal("Notifications On", menu.notificationTxt.text);
@@ -112,7 +114,7 @@ public class JobTests
 		Assert.Contains("musicOn=0", File.ReadAllText(saved));
 	}
 
-	// Job 3; SelectFemale does nothing while locked
+	// Job 3; SelectFemale does nothing while locked, and a stored unlock lasts into the next start
 	[Fact]
 	public void NavigationOpensThePanels()
 	{
@@ -130,6 +132,11 @@ public class JobTests
 		Assert.Null(GameObject.Find("level select"));
 		Send("Menu", "SelectMale");
 		Assert.NotNull(GameObject.Find("level select"));
+		Engine.Clear();
+		PlayerPrefs.SetInt("female_unlocked", 1);
+		StartMenu();
+		Send("Menu", "SelectFemale");
+		Assert.Equal(2, PlayerPrefs.GetInt("character"));
 	}
 
 	[Fact]
