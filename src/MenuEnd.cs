@@ -21,7 +21,7 @@ public class MenuEnd : MonoBehaviour
 	{
 		GUI.skin = mySkin;
 		
-		if(GUI.Button( new Rect( (Screen.width - Menu.MENU_BTN_SIZE)/2, Menu.MENU_MAIN_TOP, 151, 37), "Main Menu" ))
+		if(GUI.Button( new Rect( (Screen.width - Menu.MENU_BTN_SIZE)/2, Menu.MENU_MAIN_TOP, Menu.MENU_BTN_SIZE, 37), "Main Menu" ))
 		{
 			// Tells the menu's StartMusic to skip its start-up delay.
 			PlayerPrefs.SetInt("LoadMenu", 1);
