@@ -185,8 +185,8 @@ public class Menu : MonoBehaviour
 				var obj = GameObject.Find(objname);
 				
 				if(obj != null) {
-					var state1 = obj.GetComponentInChildren(typeof(UIButtonState)) as UIButtonState; 
-					state1.SetEnable(true);
+					var buttonState = obj.GetComponentInChildren(typeof(UIButtonState)) as UIButtonState; 
+					buttonState.SetEnable(true);
 				}
 			}
 		}
@@ -252,12 +252,12 @@ public class Menu : MonoBehaviour
 	
 	virtual public void  LoadLevel( GameObject obj)
 	{
-		var state1 = obj.GetComponent( typeof(UIButtonState) ) as UIButtonState;
+		var buttonState = obj.GetComponent( typeof(UIButtonState) ) as UIButtonState;
 		
 		// Disabled buttons do nothing. The scene value is 3 plus paramInt, for example paramInt 2
 		// gives 5.
-		if(state1.isEnabled)
-			LoadLevel(3, 3+state1.paramInt);
+		if(buttonState.isEnabled)
+			LoadLevel(3, 3+buttonState.paramInt);
 	}
 	
 	/// <summary>
