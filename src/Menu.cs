@@ -176,13 +176,12 @@ public class Menu : MonoBehaviour
 		
 		for(var i=0; i < Globals.LEVELS_TOTAL; i++) {
 			// A stored 0 or a missing key means locked; any other value unlocks the level.
-			levelsUnlocked[i] = PlayerPrefs.GetInt(Globals.LEVELS_PREF_NAME+i, 0) == 0 ? false : true;
+			levelsUnlocked[i] = PlayerPrefs.GetInt(Globals.LEVELS_PREF_NAME+i, 0) != 0;
 			
 			if(levelsUnlocked[i]) {
 				// Button objects are found by name, for example index 0 gives "01level"; a missing
 				// object is skipped.
-				var objname = "0"+(i+1) + "level";
-				var obj = GameObject.Find(objname);
+				var obj = GameObject.Find("0"+(i+1) + "level");
 				
 				if(obj != null) {
 					var buttonState = obj.GetComponentInChildren(typeof(UIButtonState)) as UIButtonState; 
@@ -347,11 +346,11 @@ public class Menu : MonoBehaviour
 
 		
 		var startApp = GameObject.Find("StartApp");
-		var internetConnected = Application.internetReachability != NetworkReachability.NotReachable ? true : false;
+		var internetConnected = Application.internetReachability != NetworkReachability.NotReachable;
 		
 		// The free version hands quitting to the StartApp object when it exists and the network is
 		// reachable; every other case quits directly.
-		if( !Constants.PAID_VERSION && startApp != null && internetConnected == true)
+		if( !Constants.PAID_VERSION && startApp != null && internetConnected)
 			startApp.SendMessage("StartAppQuit");
 		else 	
 			Application.Quit();

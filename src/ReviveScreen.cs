@@ -26,7 +26,7 @@ public class ReviveScreen : MonoBehaviour
 	virtual public void ReviveButton()
 	{
 		// The screen stays open when Revive returns false; it closes and resumes only on success.
-		if ( playerCtrl.Revive(playerCtrl.respawnCost) == true) {
+		if ( playerCtrl.Revive(playerCtrl.respawnCost)) {
 			gameObject.SetActive(false);
 			globalsTarget.SendMessage("ResumeGame");
 		}
