@@ -42,7 +42,6 @@ public class JobTests
 		return menu;
 	}
 
-	// Job 1
 	[Fact]
 	public void StartShowsTheMenuOfAFreshInstall()
 	{
@@ -73,7 +72,6 @@ public class JobTests
 		Assert.True(menu.audio.isPlaying);
 	}
 
-	// Job 8, with the once-a-run post that quitting clears
 	[Fact]
 	public void QuitClearsTheOnceARunPost()
 	{
@@ -91,7 +89,7 @@ public class JobTests
 		Assert.Equal(2, Count("posted to facebook"));
 	}
 
-	// Job 2; SetControl's first press on a fresh install flips the label
+	// SetControl's first press on a fresh install flips the label
 	[Fact]
 	public void SettingsFlipAndAreSaved()
 	{
@@ -114,7 +112,7 @@ public class JobTests
 		Assert.Contains("musicOn=0", File.ReadAllText(saved));
 	}
 
-	// Job 3; SelectFemale does nothing while locked, and a stored unlock lasts into the next start
+	// SelectFemale does nothing while locked, and a stored unlock lasts into the next start
 	[Fact]
 	public void NavigationOpensThePanels()
 	{
@@ -149,7 +147,7 @@ public class JobTests
 		Assert.Equal(4, PlayerPrefs.GetInt("NextLevel"));
 	}
 
-	// Job 4; a disabled button loads nothing
+	// A disabled button loads nothing
 	[Fact]
 	public void AnEnabledLevelButtonLoadsItsLevel()
 	{
@@ -164,7 +162,6 @@ public class JobTests
 		Assert.Equal(2, Application.loadedLevel);
 	}
 
-	// Job 5
 	[Fact]
 	public void ContinueLoadsTheDungeonAfterTheLoadingScreen()
 	{
@@ -197,7 +194,6 @@ public class JobTests
 		Assert.Equal(GAME_MODE.TOURNAMENT, Globals.gameMode);
 	}
 
-	// Job 6
 	[Fact]
 	public void StarLocksTellTheStarsLeft()
 	{
@@ -214,7 +210,6 @@ public class JobTests
 		Assert.Null(GameObject.Find("tournament lock"));
 	}
 
-	// Job 7
 	[Fact]
 	public void FacebookOpensThePageOrGrantsCheats()
 	{
@@ -228,7 +223,6 @@ public class JobTests
 		Assert.Equal(100, PlayerPrefs.GetInt("gems"));
 	}
 
-	// Job 9
 	[Fact]
 	public void OffersOpenAndFreeGoldIsAdded()
 	{
@@ -243,7 +237,7 @@ public class JobTests
 		Assert.NotNull(GameObject.Find("popup"));
 	}
 
-	// Job 10, and the menu's music at once after it
+	// The menu that the end screen loads starts its music at once
 	[Fact]
 	public void EndScreenLeadsToTheMenuWithItsMusic()
 	{
@@ -257,7 +251,6 @@ public class JobTests
 		Assert.Equal(0, PlayerPrefs.GetInt("LoadMenu"));
 	}
 
-	// Job 11
 	[Fact]
 	public void RevivePaysAndResumes()
 	{
@@ -289,7 +282,6 @@ public class JobTests
 		Assert.Null(GameObject.Find("ReviveScreen"));
 	}
 
-	// Job 12
 	[Fact]
 	public void TextShowsThenFadesUnlessStopped()
 	{
